@@ -1,5 +1,4 @@
 using Act.UI.Core;
-using Act.UI.Security;
 using Act.UI.TabPage;
 using Act.Framework.BusinessObjects;
 using System;
@@ -9,7 +8,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Act.UI;
 using DevExpress.XtraRichEdit;
-using DevExpress.XtraRichEdit.API.Native;
 
 namespace BetterHistoryTab
 {

@@ -23,8 +23,9 @@ namespace BetterHistoryTab
         /// Retrieves main records with the optional provided filter arguments.
         /// </summary>
         /// <param name="sCmd">Select statement with optional WHERE clause.</param>
+        /// <param name="parameters">Values for the statement's ? placeholders, in order.</param>
         /// <returns>DataTable containing the main records.</returns>
-        internal DataTable GetMainRecordsWithFilter(string sCmd)
+        internal DataTable GetMainRecordsWithFilter(string sCmd, params OleDbParameter[] parameters)
         {
             DataSet dataSet;
             OleDbDataAdapter adapter;
@@ -36,6 +37,7 @@ namespace BetterHistoryTab
                 // The timeout is in seconds, so a slow history query gets three minutes before the
                 // command fails.
                 adapter.SelectCommand.CommandTimeout = 180;
+                adapter.SelectCommand.Parameters.AddRange(parameters);
                 // Fill opens the closed connection and closes it again, so the engine never holds
                 // it open between calls.
                 adapter.Fill(dataSet);
