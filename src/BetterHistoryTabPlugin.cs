@@ -98,11 +98,11 @@ namespace BetterHistoryTab
             TabControl tabControl;
 
             tabControl = (TabControl)sender;
-            // This name must match the one set on line 83.
+            // This name must match the one set on line 81.
             if (tabControl.SelectedTab != null && tabControl.SelectedTab.Name == "better_history_tab")
             {
                 // Reloads only when the page itself lacks focus. Controls[0] is the
-                // ucBetterHistoryTab added on line 88.
+                // ucBetterHistoryTab added on line 86.
                 if (!tabControl.SelectedTab.Focused)
                 {
                     (((Control.ControlCollection)tabControl.SelectedTab.Controls)[0] as ucBetterHistoryTab).ReloadData();
