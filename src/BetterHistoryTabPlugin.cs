@@ -40,7 +40,7 @@ namespace BetterHistoryTab
             TabPage historyTabPage = null, betterHistoryTabPage;
             ucBetterHistoryTab details;
 
-            if (_actApp.CurrentViewName.ToLower().Contains("VIEW_NAME") && _tabControlLoaded)
+            if (_actApp.CurrentViewName.ToLower().Contains("view_name") && _tabControlLoaded)
             {
                 _actApp.CurrentViewLoaded -= new EventHandler(_actApp_CurrentViewLoaded);
                 return;
@@ -85,7 +85,8 @@ namespace BetterHistoryTab
             details.Dock = DockStyle.Fill;
             betterHistoryTabPage.Controls.Add(details);
 
-            // Add event Listener
+            // Add event Listener, removed first so that repeated view loads attach it only once
+            tabControl.SelectedIndexChanged -= new EventHandler(Tabs_SelectedIndexChanged);
             tabControl.SelectedIndexChanged += new EventHandler(Tabs_SelectedIndexChanged);
 
             // Index 1 puts the new tab second. An empty TabPages collection makes Insert throw
@@ -111,8 +112,8 @@ namespace BetterHistoryTab
         }
 
         /// <summary>
-        /// Searches depth-first, but only inside the first child that has children of its own; its
-        /// result is returned even when null, so later siblings are never visited.
+        /// Searches depth-first through each child that has children of its own, until one holds
+        /// a tab control.
         /// </summary>
         private ActTabControl FindTabControl(Control c)
         {
@@ -140,7 +141,10 @@ namespace BetterHistoryTab
                 }
                 ActTabControl ActTabControl = FindTabControl(c2);
 
-                return ActTabControl;
+                if (ActTabControl != null)
+                {
+                    return ActTabControl;
+                }
             }
 
             return null;

@@ -18,11 +18,11 @@ public class BetterHistoryTabPluginTests
         return actApp;
     }
 
-    private static UserControl View(Control content)
+    private static UserControl View(params Control[] contents)
     {
         UserControl view = new UserControl();
 
-        view.Controls.Add(content);
+        view.Controls.AddRange(contents);
         return view;
     }
 
@@ -55,14 +55,16 @@ public class BetterHistoryTabPluginTests
     }
 
     [Fact]
-    public void RepeatedLogonsAddOneTabPerView()
+    public void RepeatedLogonsAndViewLoadsAddOneTab()
     {
         ActApplication actApp = LoadPlugin();
         ActTabControl tabControl = Tabs("Activities", "History");
+        UserControl view = View(tabControl);
 
         actApp.Logon();
         actApp.Logon();
-        actApp.ShowView("Contact Detail View", View(tabControl));
+        actApp.ShowView("VIEW_NAME", view);
+        actApp.ShowView("VIEW_NAME", view);
 
         Assert.Equal(new[] { "Activities", "Better History" }, Texts(tabControl));
     }
@@ -80,16 +82,21 @@ public class BetterHistoryTabPluginTests
     }
 
     [Fact]
-    public void TabControlIsFoundInCurrentViewWhenWindowsFirstChildHoldsNone()
+    public void TabControlIsFoundPastChildrenThatHoldNone()
     {
         ActApplication actApp = LoadPlugin();
+        ActApplication laterChildActApp = LoadPlugin();
         ActTabControl tabControl = Tabs("Activities", "History");
+        ActTabControl laterChildTabControl = Tabs("Activities", "History");
 
         actApp.Controls.Add(View(new Label()));
         actApp.Logon();
         actApp.ShowView("Contact Detail View", View(tabControl));
+        laterChildActApp.Logon();
+        laterChildActApp.ShowView("Contact Detail View", View(View(new Label()), laterChildTabControl));
 
         Assert.Equal(new[] { "Activities", "Better History" }, Texts(tabControl));
+        Assert.Equal(new[] { "Activities", "Better History" }, Texts(laterChildTabControl));
     }
 
     [Fact]
