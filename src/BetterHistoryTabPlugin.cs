@@ -106,7 +106,7 @@ namespace BetterHistoryTab
                 // ucBetterHistoryTab added on line 86.
                 if (!tabControl.SelectedTab.Focused)
                 {
-                    (((Control.ControlCollection)tabControl.SelectedTab.Controls)[0] as ucBetterHistoryTab).ReloadData();
+                    (tabControl.SelectedTab.Controls[0] as ucBetterHistoryTab).ReloadData();
                 }
             }
         }
@@ -161,7 +161,7 @@ namespace BetterHistoryTab
         private bool MenuItemExists(string urn)
         {
             // A null lookup result means no item with that URN is on "CommandBar2".
-            return _actApp.Explorer.CommandBarCollection["CommandBar2"].ControlCollection[urn] == null ? false : true;
+            return _actApp.Explorer.CommandBarCollection["CommandBar2"].ControlCollection[urn] != null;
         }
         private string GetParentControlURN(string urn)
         {

@@ -13,11 +13,9 @@ namespace BetterHistoryTab
 
         internal LookupEngine(string connectionString)
         {
-            string connectionStringValue;
             // Swaps the Jet 4.0 provider name for ACE 16.0 so the same connection string can open
             // the database. Strings that name another provider pass through unchanged.
-            connectionStringValue = connectionString.Replace("Microsoft.Jet.OLEDB.4.0", "Microsoft.ACE.OLEDB.16.0");
-            this.oleDbConnection = new OleDbConnection(connectionStringValue);
+            this.oleDbConnection = new OleDbConnection(connectionString.Replace("Microsoft.Jet.OLEDB.4.0", "Microsoft.ACE.OLEDB.16.0"));
         }
         /// <summary>
         /// Retrieves main records with the optional provided filter arguments.
