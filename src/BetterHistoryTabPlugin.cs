@@ -133,17 +133,17 @@ namespace BetterHistoryTab
                 return null;
             }
 
-            foreach (Control c2 in c.Controls)
+            foreach (Control child in c.Controls)
             {
-                if (!c2.HasChildren)
+                if (!child.HasChildren)
                 {
                     continue;
                 }
-                ActTabControl ActTabControl = FindTabControl(c2);
+                ActTabControl tabControl = FindTabControl(child);
 
-                if (ActTabControl != null)
+                if (tabControl != null)
                 {
-                    return ActTabControl;
+                    return tabControl;
                 }
             }
 
